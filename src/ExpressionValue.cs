@@ -239,10 +239,8 @@ namespace VisualGDBExpressions
 				}
 				else if (specificRadix == 2)
 				{
-					// The "x" specifier prints hex digits after the "0b" prefix, padded to one
-					// digit per byte.
-					int digitsForSize = (_SizeInBits + 7) / 8;
-					description = string.Format("0b{0:x" + digitsForSize.ToString() + "}", compareValue);
+					// Pads with zeros to the width: 8 bits gives 8 binary digits.
+					description = "0b" + Convert.ToString((Int64)compareValue, specificRadix).PadLeft(_SizeInBits, '0');
 				}
 				else if (!_Signed)
 				{
@@ -321,8 +319,8 @@ namespace VisualGDBExpressions
 				{
 					StringBuilder ret = new StringBuilder();
 					// Groups are built right to left by inserting at the front. The loop stops at
-					// the first non-hex character, such as the x in "0x", and keeps that prefix
-					// intact.
+					// the first non-hex character, such as the x in "0x", or at any letter of a
+					// binary value, such as the b in "0b", and keeps that prefix intact.
 					ret.Capacity = value.Length * 2;
 					int currentGroupSize = 0;
 
@@ -331,7 +329,7 @@ namespace VisualGDBExpressions
 						char ch = char.ToLower(value[value.Length - 1 - i]);
 						if (!char.IsDigit(ch))
 						{
-							if (ch < 'a' || ch > 'f')
+							if (ch < 'a' || ch > 'f' || value.StartsWith("0b"))
 							{
 								ret.Insert(0, value.Substring(0, value.Length - i));
 								break;

@@ -57,6 +57,14 @@ namespace VisualGDBExpressions.Tests
 		}
 
 		[Fact]
+		public void BinaryIsPaddedToItsWidthAndGroupedAfterThePrefix()
+		{
+			Assert.Equal("0b00000101", Format(new ExpressionValue.Integral(5, false, 8, false, null), 2));
+			Assert.Equal("0b0000'0101", Format(new ExpressionValue.Integral(5, false, 8, false, null), 2, "'"));
+			Assert.Equal("0b1010 0101 1111 0000", Format(new ExpressionValue.Integral(0xA5F0, false, 16, false, null), 2, " "));
+		}
+
+		[Fact]
 		public void SuffixIsShownExceptForZero()
 		{
 			Assert.Equal("65 'A'", new ExpressionValue.Integral(65, false, 8, false, " 'A'").ToString());
