@@ -100,6 +100,7 @@ namespace VisualGDBExpressions
 		/// </summary>
 		class UTF8Accumulator
 		{
+			static readonly Encoding _StrictUTF8 = new UTF8Encoding(false, true);
 			byte[] _Buffer = new byte[6];
 			StringBuilder _Builder;
 			int _Limit;
@@ -123,9 +124,8 @@ namespace VisualGDBExpressions
 
 					if (_Stored >= _Limit)
 					{
-						// Encoding.UTF8 does not throw on malformed input; it substitutes
-						// replacement characters.
-						_Builder.Append(Encoding.UTF8.GetString(_Buffer, 0, _Limit));
+						// Throws on malformed input instead of substituting replacement characters.
+						_Builder.Append(_StrictUTF8.GetString(_Buffer, 0, _Limit));
 						_Limit = _Stored = 0;
 					}
 
@@ -133,7 +133,9 @@ namespace VisualGDBExpressions
 				}
 				catch
 				{
-					_Limit = _Stored = 0;
+					// Writes back the bytes before this one; the caller writes back this one.
+					_Stored--;
+					Flush();
 					return false;
 				}
 			}
@@ -142,11 +144,8 @@ namespace VisualGDBExpressions
 			{
 				// Writes any incomplete sequence back as \xNN escapes before normal text
 				// continues.
-				if (_Limit < _Buffer.Length)
-				{
-					for (int i = 0; i < _Limit; i++)
-						_Builder.Append(string.Format("\\x{0:x2}", _Buffer[i]));
-				}
+				for (int i = 0; i < _Stored; i++)
+					_Builder.Append(string.Format("\\x{0:x2}", _Buffer[i]));
 				_Limit = _Stored = 0;
 			}
 		}
@@ -412,6 +411,8 @@ namespace VisualGDBExpressions
 									// escape is written out again in the display radix.
 									if(!options.Unescape8BitChars || (intVal <= 127) || !utf8.ConsumeByte((byte)intVal))
 									{
+										// Pending bytes go first, so the escapes stay in order.
+										utf8.Flush();
 										if(options.Radix == 16)
 											sb.AppendFormat("\\x{0:x2}", intVal);
 										else

@@ -80,6 +80,27 @@ namespace VisualGDBExpressions.Tests
 			Assert.Equal("0x01 \"café\"", value.ToString(new ValueFormattingOptions(16, true)));
 		}
 
+		static string Unescaped(string suffix)
+		{
+			return new ExpressionValue.Integral(1, false, 8, false, suffix).ToString(new ValueFormattingOptions(16, true));
+		}
+
+		[Fact]
+		public void UnescapingWritesBackIncompleteSequencesInOrder()
+		{
+			Assert.Equal("0x01 \"a\\xe2\\x82b\"", Unescaped(" \"a\\342\\202b\""));
+			Assert.Equal("0x01 \"€x\\xe2\\x82y\"", Unescaped(" \"\\342\\202\\254x\\342\\202y\""));
+			Assert.Equal("0x01 \"\\xffz\"", Unescaped(" \"\\xffz\""));
+			Assert.Equal("0x01 \"\\xe2\\x41\"", Unescaped(" \"\\xe2\\x41\""));
+		}
+
+		[Fact]
+		public void UnescapingWritesBackInvalidSequences()
+		{
+			Assert.Equal("0x01 \"\\x80z\"", Unescaped(" \"\\x80z\""));
+			Assert.Equal("0x01 \"\\xe2\\xc3\\xa9\"", Unescaped(" \"\\xe2\\xc3\\xa9\""));
+		}
+
 		[Fact]
 		public void SuffixEscapesOutsideLiteralsOrIncompleteStayAsWritten()
 		{
