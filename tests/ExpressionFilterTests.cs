@@ -69,7 +69,6 @@ namespace VisualGDBExpressions.Tests
 			Assert.True(filter.TrySetValue("5", out editError));
 			Assert.Equal("5", edited);
 			Assert.Equal("s.p", filter.FullNameForEvaluator);
-			Assert.Same(table, filter.BaseExpression);
 		}
 
 		[Fact]

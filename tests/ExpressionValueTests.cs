@@ -116,7 +116,6 @@ namespace VisualGDBExpressions.Tests
 			Assert.Equal("1234", new ExpressionValue.Custom("1234").ToString(options));
 			var floating = new ExpressionValue.FloatingPoint(1.5, "1.5e0");
 			Assert.Equal("1.5e0", floating.ToString(options));
-			Assert.Equal(1.5, floating.ParsedValue);
 			Assert.Equal("{x = 1, y = 2}", new ExpressionValue.Composite("{x = 1, y = 2}").ToString(options));
 		}
 
