@@ -185,8 +185,8 @@ namespace VisualGDBExpressions
 		public static string RemoveQuotesAndUnescape(string str)
 		{
 			// Strings without a leading and a trailing quote, including null ones and those shorter
-			// than two characters such as a lone quote, are returned unchanged. Regex.Unescape applies .NET regex escape rules, which overlap
-			// with but are not identical to C escapes.
+			// than two characters such as a lone quote, are returned unchanged. Regex.Unescape
+			// applies .NET regex escape rules, which overlap with but are not identical to C escapes.
 			if (str == null || str.Length < 2 || str[0] != '"' || str[str.Length - 1] != '"')
 				return str;
 			return Regex.Unescape(str.Substring(1, str.Length - 2));
