@@ -218,10 +218,8 @@ namespace VisualGDBExpressions
 				// Masks the value down to its declared width. A shift by 64 wraps in C#, so widths
 				// 64 and 0 are set to all ones explicitly. Width 0 therefore applies no masking.
 				ulong mask = (1ul << _SizeInBits) - 1;
-				if (_SizeInBits == 64)
-					mask = 0xFFFFFFFFFFFFFFFFu;
-				else if (_SizeInBits == 0)
-					mask = 0xFFFFFFFFFFFFFFFFu;
+				if (_SizeInBits == 64 || _SizeInBits == 0)
+					mask = ulong.MaxValue;
 				string description;
 
 				ulong compareValue = (_Value & mask);
@@ -230,7 +228,7 @@ namespace VisualGDBExpressions
 				{
 					// Pads to the width: 32 bits gives 8 hex digits, 12 bits gives 3.
 					int digitsForSize = (_SizeInBits + 3) / 4;
-					description = string.Format("0x{0:x" + digitsForSize.ToString() + "}", compareValue);
+					description = string.Format("0x{0:x" + digitsForSize + "}", compareValue);
 				}
 				else if (specificRadix == 8)
 				{
