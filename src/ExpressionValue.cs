@@ -222,26 +222,26 @@ namespace VisualGDBExpressions
 					mask = ulong.MaxValue;
 				string description;
 
-				ulong compareValue = (_Value & mask);
+				ulong maskedValue = (_Value & mask);
 				
 				if (specificRadix == 16 || _ForceHex)
 				{
 					// Pads to the width: 32 bits gives 8 hex digits, 12 bits gives 3.
 					int digitsForSize = (_SizeInBits + 3) / 4;
-					description = string.Format("0x{0:x" + digitsForSize + "}", compareValue);
+					description = string.Format("0x{0:x" + digitsForSize + "}", maskedValue);
 				}
 				else if (specificRadix == 8)
 				{
-					description = "0" + Convert.ToString((Int64)compareValue, specificRadix);
+					description = "0" + Convert.ToString((Int64)maskedValue, specificRadix);
 				}
 				else if (specificRadix == 2)
 				{
 					// Pads with zeros to the width: 8 bits gives 8 binary digits.
-					description = "0b" + Convert.ToString((Int64)compareValue, specificRadix).PadLeft(_SizeInBits, '0');
+					description = "0b" + Convert.ToString((Int64)maskedValue, specificRadix).PadLeft(_SizeInBits, '0');
 				}
 				else if (!_Signed)
 				{
-					description = string.Format("{0}", compareValue);
+					description = string.Format("{0}", maskedValue);
 				}
 				else
 				{
@@ -249,9 +249,9 @@ namespace VisualGDBExpressions
 					// 8-bit 0xFF becomes -(0x00+1) = -1.
 					ulong signmask = (1ul << (_SizeInBits - 1));
 					if ((_Value & signmask) == 0)
-						description = string.Format("{0}", compareValue);
+						description = string.Format("{0}", maskedValue);
 					else
-						description = string.Format("-{0}", ((~compareValue + 1) & mask));
+						description = string.Format("-{0}", ((~maskedValue + 1) & mask));
 				}
 
 				return description;
