@@ -103,7 +103,7 @@ namespace VisualGDBExpressions
 			static readonly Encoding _StrictUTF8 = new UTF8Encoding(false, true);
 			byte[] _Buffer = new byte[6];
 			StringBuilder _Builder;
-			int _Limit;
+			int _SequenceLength;
 			int _Stored;
 
 			public UTF8Accumulator(StringBuilder result)
@@ -117,16 +117,16 @@ namespace VisualGDBExpressions
 				{
 					// The first byte of a sequence fixes how many bytes it needs.
 					if (_Stored == 0)
-						_Limit = Math.Min(GetUTF8LiteralLength(val), _Buffer.Length);
+						_SequenceLength = Math.Min(GetUTF8SequenceLength(val), _Buffer.Length);
 
-					if ((_Limit != 0) && _Stored < _Limit)
+					if ((_SequenceLength != 0) && _Stored < _SequenceLength)
 						_Buffer[_Stored++] = val;
 
-					if (_Stored >= _Limit)
+					if (_Stored >= _SequenceLength)
 					{
 						// Throws on malformed input instead of substituting replacement characters.
-						_Builder.Append(_StrictUTF8.GetString(_Buffer, 0, _Limit));
-						_Limit = _Stored = 0;
+						_Builder.Append(_StrictUTF8.GetString(_Buffer, 0, _SequenceLength));
+						_SequenceLength = _Stored = 0;
 					}
 
 					return true;
@@ -146,7 +146,7 @@ namespace VisualGDBExpressions
 				// continues.
 				for (int i = 0; i < _Stored; i++)
 					_Builder.Append(string.Format("\\x{0:x2}", _Buffer[i]));
-				_Limit = _Stored = 0;
+				_SequenceLength = _Stored = 0;
 			}
 		}
 
@@ -352,19 +352,19 @@ namespace VisualGDBExpressions
 		/// For a lead byte, counts its leading one bits, which give the sequence length: 0xC3 gives
 		/// 2 and 0xE2 gives 3. An ASCII byte gives 1, and the result is capped at 6.
 		/// </summary>
-		static int GetUTF8LiteralLength(byte ch)
+		static int GetUTF8SequenceLength(byte ch)
 		{
 			if (ch < 0x80)
 				return 1;
 
-			byte remaining = 1;
+			byte length = 1;
 			byte topbit = 0x40;
-			while (remaining <= 6)
+			while (length <= 6)
 			{
 				if ((ch & topbit) == 0)
-					return remaining;
+					return length;
 
-				remaining++;
+				length++;
 				topbit = (byte)(topbit >> 1);
 			}
 
